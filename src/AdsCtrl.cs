@@ -1,11 +1,13 @@
 using UnityEngine;
 using UnityEngine.Advertisements;
+using GoogleMobileAds.Api;
 using System;
 
 namespace QuickGolf {
     public class AdsCtrl {
         private static AdsCtrl instance;
         private string idInter ,rewardedVideoZone;
+        private InterstitialAd interstitial;
         /// <summary>
         /// The empty default handler lets this be raised with no subscribers.
         /// </summary>
@@ -27,9 +29,15 @@ namespace QuickGolf {
         }
 
         public void AdmobShowinterstitial () {
+            if (interstitial != null && interstitial.IsLoaded ()) {
+                interstitial.Show ();
+                InterstitialRequest ();
+            }
         }
 
         private void InterstitialRequest () {
+            interstitial = new InterstitialAd (idInter);
+            interstitial.LoadAd (new AdRequest.Builder ().Build ());
         }
 
         public void RewardedVideo () {

@@ -72,6 +72,15 @@ namespace QuickGolf
 		}
 		
 		/// <summary>
+		/// The text after the first 'from' up to the next 'to'.
+		/// </summary>
+		public static string Between(this string value, string from, string to)
+		{
+			int start = value.IndexOf(from) + from.Length;
+			return value.Substring(start, value.IndexOf(to, start) - start);
+		}
+
+		/// <summary>
 		/// A depth-first search: direct children are checked before grandchildren, and the first
 		/// match found is returned, or null if there is none.
 		/// </summary>

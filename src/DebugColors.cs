@@ -1,0 +1,7 @@
+namespace QuickGolf
+{
+    public enum DebugColors
+    {
+        red
+    }
+}

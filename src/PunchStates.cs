@@ -1,0 +1,9 @@
+namespace QuickGolf
+{
+    public enum PunchStates
+    {
+        NotShown,
+        Rotate,
+        Power
+    }
+}
