@@ -17,11 +17,13 @@ namespace QuickGolf
         public override void Start()
         {
             menuHandler.PanelInGame.SetActive(true);
+            menuHandler.BackGroundFaded.SetActive(true);
             settings.PanelTutorial.SetActive(true);
         }
         public override void Stop()
         {
             settings.PanelTutorial.SetActive(false);
+            menuHandler.BackGroundFaded.SetActive(false);
             menuHandler.PanelInGame.SetActive(false);
         }
 
