@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine's runtime services: Time and Input (set by the host each frame), Debug
 // and Application (log, URL, level loading and quitting are reported through logMessageReceived and
 // quitting), Resources (files under the build's Resources folder, plus the prefabs the host adds),
-// JsonUtility (public fields) and PlayerPrefs (kept in memory).
+// JsonUtility (public fields), PlayerPrefs (kept in memory) and the community helper PlayerPrefsX.
 using System;
 using System.Collections.Generic;
 using System.IO;
