@@ -17,7 +17,7 @@ namespace QuickGolf.Example
 {
     public class Scene
     {
-        public const float FrameTime = 1f / 60;
+        private const float FrameTime = 1f / 60;
         private const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
         // Rise of each piece's right edge over its left one; the tutorial is flat.
@@ -27,10 +27,10 @@ namespace QuickGolf.Example
         private List<ITickable> tickables;
         private List<Object> shown = new List<Object>();
 
-        public DiContainer Container { get; private set; }
-        public GameInstaller Installer { get; private set; }
+        private DiContainer Container { get; set; }
+        private GameInstaller Installer { get; set; }
+        private UImanager UI { get; set; }
         public Ball Ball { get; private set; }
-        public UImanager UI { get; private set; }
 
         public T Get<T>() { return Container.Resolve<T>(); }
 
@@ -111,7 +111,7 @@ namespace QuickGolf.Example
             Input.tapThisFrame = false;
         }
 
-        public void Wait(float seconds)
+        private void Wait(float seconds)
         {
             for (int i = 0; i < Math.Round(seconds / FrameTime); i++)
                 Frame();
