@@ -24,6 +24,7 @@ namespace QuickGolf.Example
         private static readonly int[] playRises = { 0, 0, 1, -1, 0, 1, -1, 0 };
         private static readonly int[] betweenRises = { 1, 1, 2, -1, -1, -2, 0, 0 };
 
+        private static Scene current;
         private List<ITickable> tickables;
         private List<Object> shown = new List<Object>();
 
@@ -40,8 +41,13 @@ namespace QuickGolf.Example
         /// </summary>
         public static Scene Build(bool testLevel = false)
         {
+            // Leaving the last scene disposes what it bound, as Zenject does when a scene unloads.
+            if (current != null)
+                foreach (var disposable in current.Container.ResolveAll<IDisposable>())
+                    disposable.Dispose();
+            Application.identifier = "com.quickgolf.game";
             Application.LoadLevel("MainScene");
-            var scene = new Scene();
+            var scene = current = new Scene();
             new GameObject("Main Camera", typeof(Camera)).transform.position = new Vector3(0, 0, -10);
             scene.Ball = new GameObject("Ball", typeof(Ball), typeof(CircleCollider2D), typeof(Rigidbody2D)).GetComponent<Ball>();
             scene.UI = new GameObject("UImanager", typeof(UImanager)).GetComponent<UImanager>();
@@ -58,7 +64,7 @@ namespace QuickGolf.Example
             Set(levels, "distInactive", 17f);
             levels.PointToDown.position = new Vector3(0, 1, 0);
             Set(scene.Settings<CameraCtrl.Settings>(), "offSetX", 2.5f);
-            Set(scene.Settings<ThemesController.Settings>(), "firstTheme", "normal");
+            Set(scene.Settings<ThemesController.Settings>(), "firstTheme", "Normal");
             Set(scene.Settings<GameController.Settings>(), "punchForce", 1.5f);
             Set(scene.Settings<MenuStateTimerShow.Settings>(), "seconds", 3f);
             var rotate = scene.Settings<PunchStateRotate.Settings>();

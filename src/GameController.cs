@@ -8,7 +8,7 @@ namespace QuickGolf
     /// The play loop: taps aim, set the power and shoot; the game events move the course on,
     /// count coins and end or restart the round.
     /// </summary>
-    public class GameController : IInitializable, ITickable
+    public class GameController : IInitializable, ITickable, IDisposable
     {
         [Serializable]
         public class Settings
@@ -55,6 +55,19 @@ namespace QuickGolf
 
             BallToTee();
             menuHandler.ChangeState(FirstState);
+        }
+
+        /// <summary>
+        /// Runs when the scene is left, so the next scene's game handles the events alone.
+        /// </summary>
+        public void Dispose()
+        {
+            GameEvent.OnNewSpot -= NewSpot;
+            GameEvent.OnBallInHole -= BallInHole;
+            GameEvent.OnCoinTaken -= CoinTaken;
+            GameEvent.OnBallLost -= BallLost;
+            GameEvent.OnRestartGame -= RestartGame;
+            GameEvent.OnRestartLevel -= RestartLevel;
         }
 
         /// <summary>

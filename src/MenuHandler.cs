@@ -12,7 +12,7 @@ namespace QuickGolf
     /// Drives the menu as a single active MenuState, built by MenuStateFactory; Tick forwards each
     /// frame to whichever state is current.
     /// </summary>
-    public class MenuHandler : IInitializable, ITickable
+    public class MenuHandler : IInitializable, ITickable, IDisposable
     {
         private MenuSettings settings;
 
@@ -59,8 +59,8 @@ namespace QuickGolf
         public float VolumeClick { get { return settings.VolumeClick; } }
 
         /// <summary>
-        /// Event handlers are added only here and never removed, so calling Initialize twice would
-        /// run every transition twice.
+        /// Event handlers are added only here and removed in Dispose, so calling Initialize twice
+        /// would run every transition twice.
         /// </summary>
         public void Initialize()
         {
@@ -87,6 +87,26 @@ namespace QuickGolf
             MenuTestEvent.ThemeShow += ThemeShow;
             MenuTestEvent.RewardedVideo += RewardedVideo;
             MenuTestEvent.Tutorial += Tutorial;
+        }
+
+        /// <summary>
+        /// Runs when the scene is left: the current state and every handler added in Initialize
+        /// leave the static events, so the next scene's handler runs alone.
+        /// </summary>
+        public void Dispose()
+        {
+            if(state != null)
+                state.Stop();
+            MenuTestEvent.InGameStart -= InGameStart;
+            MenuTestEvent.InGameTimer -= InGameTimer;
+            MenuTestEvent.GameOver -= GameOver;
+            MenuTestEvent.ShowText -= ShowText;
+            MenuTestEvent.RateUs -= RateUs;
+            MenuTestEvent.Gift -= Gift;
+            MenuTestEvent.EarnCoins -= EarnCoins;
+            MenuTestEvent.ThemeShow -= ThemeShow;
+            MenuTestEvent.RewardedVideo -= RewardedVideo;
+            MenuTestEvent.Tutorial -= Tutorial;
         }
 
         /// <summary>

@@ -10,7 +10,7 @@ namespace QuickGolf {
 	/// physics, HUD colours and coin ranges, and re-applies it whenever settings.currentTheme
 	/// changes.
 	/// </summary>
-	public class ThemesController : IInitializable, ITickable
+	public class ThemesController : IInitializable, ITickable, IDisposable
 	{
 		[Inject] private Ball             ball;
 		[Inject] private MenuHandler      menuHandler;
@@ -53,13 +53,23 @@ namespace QuickGolf {
 			GameEvent.OnNewSpot              += Reload;
 			MenuEvent.OnThemeChange          += SetTheme;			
 		}
+
+		//------------------------------------------------------------------
+		public void Dispose()
+		{
+			// Runs when the scene is left, so the next scene's controller handles these alone.
+			GameEvent.OnRestartGame          -= Reload;
+			GameEvent.OnRestartLevel         -= Reload;
+			GameEvent.OnNewSpot              -= Reload;
+			MenuEvent.OnThemeChange          -= SetTheme;
+		}
 		
 		//------------------------------------------------------------------
 		public void InitAfterMenu()
 		{			
-			// Falls back to the configured first theme when no theme is stored yet.
+			// Falls back to the configured first theme, lower-cased, when no theme is stored yet.
 			if(PrefsCenter.CurrentTheme == string.Empty || PrefsCenter.CurrentTheme == null)
-				PrefsCenter.CurrentTheme = settings.FirstTheme;
+				PrefsCenter.CurrentTheme = settings.FirstTheme.ToLower();
 
 			foreach(MenuTheme mTheme in menuHandler.MenuThemes)
 			{

@@ -43,7 +43,7 @@ public class UImanager : MonoBehaviour
 		
 	public void review()
 	{
-		Application.OpenURL("https://play.google.com/store/apps/dev?id=DEVELOPER_ID"); 
+		Application.OpenURL("https://play.google.com/store/apps/details?id=" + Application.identifier); 
 	}
 	public void Quit()
 	{

@@ -40,6 +40,8 @@ namespace UnityEngine
         public static event Action quitting = delegate { };
 
         public static RuntimePlatform platform { get; set; }
+        /// <summary>The app's bundle id, set by the host as the build's player settings would be.</summary>
+        public static string identifier { get; set; }
         public static string loadedLevelName { get; private set; }
 
         internal static void Report(object message, LogType type) { logMessageReceived("" + message, "", type); }

@@ -1,7 +1,8 @@
 // Stand-in for Zenject (dependency injection) and ModestTree.Assert: bindings kept in order,
 // singletons built on first resolve, constructor parameters from extra arguments by type, then from
 // bindings, then their defaults; [Inject] fields filled after construction, so field cycles resolve.
-// Like Zenject's managers, the host runs IInitializable and ITickable in binding order.
+// Like Zenject's managers, the host runs IInitializable and ITickable in binding order, and
+// IDisposable when it leaves the scene.
 using System;
 using System.Collections.Generic;
 using System.Linq;

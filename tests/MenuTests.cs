@@ -186,7 +186,8 @@ namespace QuickGolf.Tests
                 Assert.Equal(button.Split(':')[1], Application.loadedLevelName);
             }
             scene.Play("ui More", "ui review");
-            Assert.Equal(2, Game.Logs.Count(l => l == "OpenURL https://play.google.com/store/apps/dev?id=DEVELOPER_ID"));
+            Assert.Equal(new[] { "OpenURL https://play.google.com/store/apps/dev?id=DEVELOPER_ID", "OpenURL https://play.google.com/store/apps/details?id=com.quickgolf.game" },
+                         Game.Logs.Where(l => l.StartsWith("OpenURL")));
             scene.Play("ui Quit");
             Assert.True(quit);
         }

@@ -1,4 +1,5 @@
 using System.Linq;
+using QuickGolf.Example;
 using UnityEngine;
 using Xunit;
 
@@ -18,6 +19,23 @@ namespace QuickGolf.Tests
             Assert.Equal(scene.Current().BallPos.x, scene.Ball.TransBall.position.x, 3);
             Assert.Equal(MenuStates.Tutorial, scene.Menu());
             Assert.True(scene.Get<MenuHandler>().PanelInGame.activeSelf);
+            // The configured first theme "Normal" is applied and shown as the active one.
+            Assert.Equal("normal", PrefsCenter.CurrentTheme);
+            Assert.Equal(MenuTheme.States.Active, scene.Get<MenuHandler>().MenuThemes[0].CurrentState);
+        }
+
+        [Fact]
+        public void ANewSceneRunsWithoutTheLastScenesHandlers()
+        {
+            var old = Game.Start();
+            old.Play("miss");
+            var scene = Scene.Build();
+            scene.Play("hit Flag", "wait 2", "click OnBtnRestart", "menu ThemeShow");
+
+            Assert.Equal(MenuStates.GameOver, old.Menu());
+            Assert.Equal(2, scene.Get<GameController>().LevelScore);
+            Assert.Equal(scene.Ball.CoinsChipIn, PrefsCenter.CoinsCount);
+            Assert.Equal(MenuStates.ThemeShow, scene.Menu());
         }
 
         [Fact]
