@@ -122,9 +122,9 @@ namespace QuickGolf
 
 				#region Level Between
 				var btwLvlTrsArrFromResources = Resources.LoadAll<Transform>("BtwLevels");
-				var btwParentBtw = new GameObject("BtwLvlsHolder").transform;
-				btwParentBtw.parent = settings.AllLevels;
-				btwLvls = LevelsSpawn(btwLvlTrsArrFromResources, btwLvls, btwParentBtw, Level.LevelTypes.BetweenLevels);
+				var parentBtwLvls = new GameObject("BtwLvlsHolder").transform;
+				parentBtwLvls.parent = settings.AllLevels;
+				btwLvls = LevelsSpawn(btwLvlTrsArrFromResources, btwLvls, parentBtwLvls, Level.LevelTypes.BetweenLevels);
 				#endregion
 
 				// Runs the tutorial reset again on its own because RestartLevel only logs when
@@ -143,7 +143,7 @@ namespace QuickGolf
 		public void LevelNext()
 		{
 			var cntActives = 0;
-			Level potentLvlCanBeChecked = null;
+			Level lvlNearest = null;
 			var minDist = float.MaxValue;
 
 			if (playLvls.Count == 0) Debug.LogError("playLvls.Count == 0");
@@ -160,7 +160,7 @@ namespace QuickGolf
 						if (minDist > dist)
 						{
 							minDist = dist;
-							potentLvlCanBeChecked = lvl;
+							lvlNearest = lvl;
 						}
 					}
 				}
@@ -176,10 +176,10 @@ namespace QuickGolf
 			if (cntActives < 2)
 				NewLvls(false);
 
-			if (potentLvlCanBeChecked != null)
+			if (lvlNearest != null)
 			{
-				RestartLevel(potentLvlCanBeChecked, true);
-				currLvl = potentLvlCanBeChecked;
+				RestartLevel(lvlNearest, true);
+				currLvl = lvlNearest;
 			}
 			else Debug.LogError("lvlNearest is NUll");
 		}
@@ -335,11 +335,11 @@ namespace QuickGolf
 			return listRes;
 		}
 
-		private void Match(Level lvlStatic, Level lvldAdj)
+		private void Match(Level lvlStatic, Level lvlAdj)
 		{
 			// The adjacent piece must already sit on the correct side on X; that decides which
 			// pair of edges is joined.
-			var isLvlRight = lvlStatic.GetPos.x < lvldAdj.GetPos.x;
+			var isLvlRight = lvlStatic.GetPos.x < lvlAdj.GetPos.x;
 
 			int adjIndexPoint1 = 0, adjIndexPoint2 = 0;
 			Transform p1Trans = null; Vector3[] p1Verts = null;
@@ -352,21 +352,21 @@ namespace QuickGolf
 				// vertex.
 				adjIndexPoint1 = 0; adjIndexPoint2 = 1;
 				p1Trans = lvlStatic.FieldR; p1Verts = lvlStatic.MeshRVertices;
-				p2Trans = lvldAdj.FieldL; p2Verts = lvldAdj.MeshLVertices;
+				p2Trans = lvlAdj.FieldL; p2Verts = lvlAdj.MeshLVertices;
 			}
 			else
 			{
 				adjIndexPoint1 = 1; adjIndexPoint2 = 0;
 				p1Trans = lvlStatic.FieldL; p1Verts = lvlStatic.MeshLVertices;
-				p2Trans = lvldAdj.FieldR; p2Verts = lvldAdj.MeshRVertices;
+				p2Trans = lvlAdj.FieldR; p2Verts = lvlAdj.MeshRVertices;
 			}
 
-			var FieldRVert0_World = p1Trans.TransformPoint(p1Verts[adjIndexPoint1]);
+			var jointWorldPos = p1Trans.TransformPoint(p1Verts[adjIndexPoint1]);
 			// Offset from the adjacent piece's joint vertex to its pivot; adding it to the target
 			// joint moves the pivot so the two vertices coincide, Z included.
-			var offSetXBetweenLvls = lvldAdj.GetPos - p2Trans.TransformPoint(p2Verts[adjIndexPoint2]);
+			var jointToPivot = lvlAdj.GetPos - p2Trans.TransformPoint(p2Verts[adjIndexPoint2]);
 
-			lvldAdj.SetPos3D(FieldRVert0_World + offSetXBetweenLvls);
+			lvlAdj.SetPos3D(jointWorldPos + jointToPivot);
 		}
 
 		private void CheckLevelActual(Level lvl)
@@ -487,15 +487,14 @@ namespace QuickGolf
 		}
 		private Level LevelSpawn(Transform transLevel, Transform parent, Level.LevelTypes levelType)
 		{
-			var level = GameObject.Instantiate(transLevel, transLevel.position, transLevel.rotation) as Transform;
+			var level = GameObject.Instantiate(transLevel, transLevel.position, transLevel.rotation);
 			level.name = transLevel.name;
 			level.parent = parent;
 			level.gameObject.SetActive(false);
 
 			level.localPosition = new Vector3(level.localPosition.x, 0, level.localPosition.z);
 
-			var lvl = new Level(level, levelType);
-			return lvl;
+			return new Level(level, levelType);
 		}
 
 		private Level FindNonActive(Level.LevelTypes lvlNeededType)
