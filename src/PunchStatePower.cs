@@ -70,15 +70,15 @@ namespace QuickGolf
 			{
 				dotChecker = 0;
 				
-				for(int globalCounter = punchCursor.CursorDots.Count - 1; globalCounter >= 0 ; globalCounter--)
+				for(int i = punchCursor.CursorDots.Count - 1; i >= 0 ; i--)
 				{
-					SpriteRenderer dot = punchCursor.CursorDots[globalCounter].GetComponent<SpriteRenderer>();
+					SpriteRenderer dot = punchCursor.CursorDots[i].GetComponent<SpriteRenderer>();
 					
 					if(dot.color.a != alphaCursorDot)
 					{
 						dotChecker++;														
 						dot.ColorSetAlpha(alphaCursorDot);
-						punchCursor.PowerCooficient = globalCounter + 1;
+						punchCursor.PowerCooficient = i + 1;
 						break;							
 					}
 				}

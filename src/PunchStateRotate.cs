@@ -18,7 +18,7 @@ namespace QuickGolf
 		private Ball                      ball;
 
 		private bool			    canRotate;
-		private float				startTime;
+		private float				elapsedTime;
 
 		public PunchStateRotate(Settings settings, PunchCursor punchCursor, Ball ball): base(punchCursor)
 		{
@@ -65,16 +65,16 @@ namespace QuickGolf
 		{			
 			canRotate = false;
 			// Resetting the time means the next swing starts again from AngleEnd.
-			startTime = 0f;
+			elapsedTime = 0f;
 		}
 		
 		//---------------------------------------------------------
 		private void AngleChange()
 		{
-			startTime += Time.deltaTime;
+			elapsedTime += Time.deltaTime;
 			// The factor (sin+1)/2 stays within 0..1; one full swing takes 2pi/RotateSpeed
 			// seconds, e.g. about 3.14 s at speed 2.
-			punchDirHolder.rotation = Quaternion.Lerp( qStart, qEnd,(Mathf.Sin(startTime * settings.RotateSpeed + Mathf.PI/2) + 1)/2);		
+			punchDirHolder.rotation = Quaternion.Lerp( qStart, qEnd,(Mathf.Sin(elapsedTime * settings.RotateSpeed + Mathf.PI/2) + 1)/2);		
 		}
 		
 		//--------------------------------------------------------------------------------

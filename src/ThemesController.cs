@@ -146,7 +146,7 @@ namespace QuickGolf {
 			{
 				// The preference is saved only for a theme that exists, so an unknown name leaves
 				// the saved choice untouched.
-				PrefsCenter.CurrentTheme = themeName.ToString();
+				PrefsCenter.CurrentTheme = themeName;
 				
 				//		Colors
 				//-------------------------------------
@@ -158,28 +158,28 @@ namespace QuickGolf {
 
 				//		Textures
 				//-------------------------------------
-				Texture texId = Resources.Load(needTheme.textures.backG.pathTexture.Between(_resources, _dot)) as Texture;
-				settings.BackGMat.SetTexture(_mainTex, texId);
+				Texture texture = Resources.Load(needTheme.textures.backG.pathTexture.Between(_resources, _dot)) as Texture;
+				settings.BackGMat.SetTexture(_mainTex, texture);
 				settings.BackGMat.color = needTheme.textures.backG.color;
 
-				texId =         Resources.Load(needTheme.textures.themeObj.pathTexture.Between(_resources, _dot)) as Texture;
-				settings.ThemeObjMat.SetTexture(_mainTex, texId);
+				texture =         Resources.Load(needTheme.textures.themeObj.pathTexture.Between(_resources, _dot)) as Texture;
+				settings.ThemeObjMat.SetTexture(_mainTex, texture);
 				settings.ThemeObjMat.color = needTheme.textures.themeObj.color;
 
-    			texId =         Resources.Load(needTheme.textures.environ.pathTexture.Between(_resources, _dot)) as Texture;
-				settings.EnvironMat.SetTexture(_mainTex, texId);
+    			texture =         Resources.Load(needTheme.textures.environ.pathTexture.Between(_resources, _dot)) as Texture;
+				settings.EnvironMat.SetTexture(_mainTex, texture);
 				settings.EnvironMat.color = needTheme.textures.environ.color;
 
-				texId =         Resources.Load(needTheme.textures.flag.pathTexture.Between(_resources, _dot)) as Texture;
-				settings.FlagMat.SetTexture(_mainTex, texId);
+				texture =         Resources.Load(needTheme.textures.flag.pathTexture.Between(_resources, _dot)) as Texture;
+				settings.FlagMat.SetTexture(_mainTex, texture);
 				settings.FlagMat.color = needTheme.textures.flag.color;
 
-				texId =         Resources.Load(needTheme.textures.holeAbove.pathTexture.Between(_resources, _dot)) as Texture;
-				settings.HoleAboveMat.SetTexture(_mainTex, texId);
+				texture =         Resources.Load(needTheme.textures.holeAbove.pathTexture.Between(_resources, _dot)) as Texture;
+				settings.HoleAboveMat.SetTexture(_mainTex, texture);
 				settings.HoleAboveMat.color = needTheme.textures.holeAbove.color;
 
-				texId =         Resources.Load(needTheme.textures.holeUnder.pathTexture.Between(_resources, _dot)) as Texture;
-				settings.HoleUnderMat.SetTexture(_mainTex, texId);
+				texture =         Resources.Load(needTheme.textures.holeUnder.pathTexture.Between(_resources, _dot)) as Texture;
+				settings.HoleUnderMat.SetTexture(_mainTex, texture);
 				settings.HoleUnderMat.color = needTheme.textures.holeUnder.color;
 				//-------------------------------------
 
