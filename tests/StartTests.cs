@@ -42,7 +42,7 @@ namespace QuickGolf.Tests
         public void LevelFindsItsEdgeMeshesMarkersCoinAndFlag()
         {
             var piece = new GameObject("Piece").transform;
-            var holder = Add(piece, "FieldPartsHolder", 0, 0);
+            var holder = Add(piece, Constants._fieldPartHolder, 0, 0);
             var mesh = new Mesh { vertices = new[] { new Vector3(0.5f, 0.5f), new Vector3(-0.5f, 0.5f) } };
             foreach (var field in new[] { Add(holder, "LeftLow", 0, -1), Add(holder, "LeftHigh", 0, 1), Add(holder, "Middle", 3, 5), Add(holder, "Right", 6, 2) })
                 field.gameObject.AddComponent<MeshFilter>().sharedMesh = mesh;
