@@ -91,7 +91,7 @@ namespace QuickGolf
 
         private void Punch()
         {
-            var direction = (punchCursor.LastCursotDot.position - punchCursor.PunchDirHolder.position).normalized;
+            var direction = (punchCursor.LastCursorDot.position - punchCursor.PunchDirHolder.position).normalized;
             ball.RigidBall.velocity = direction * (punchCursor.PowerCooficient * settings.PunchForce);
             punchCursor.ChangeState(PunchStates.NotShown);
         }

@@ -463,7 +463,7 @@ namespace QuickGolf
 				// active or off screen.
 				if (maxRecycles > 60)
 				{
-					Debug.LogError("Recycle more than 60 times in FindRightLvl: " + lvlBfr.Name);
+					Debug.LogError("Recycle more than 60 times in FindProperLvl: " + lvlBfr.Name);
 					break;
 				}
 			}

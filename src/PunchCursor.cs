@@ -32,7 +32,7 @@ namespace QuickGolf
 		public int                     PowerCooficient{get;set;}
 		public List<SpriteRenderer>   CursorDots{get{return cursorDots;}}
 		public PunchStates             CurrentState{get{return currentState;}}
-		public Transform       LastCursotDot{get{return lastCursorDot;}}
+		public Transform       LastCursorDot{get{return lastCursorDot;}}
 
 		//--------------------------------------------------------------------
 		public void Initialize()

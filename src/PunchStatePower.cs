@@ -48,7 +48,7 @@ namespace QuickGolf
 				dotChecker = 0;
 				for(int i = 0; i < punchCursor.CursorDots.Count; i++)
 				{
-					SpriteRenderer dot = punchCursor.CursorDots[i].GetComponent<SpriteRenderer>();
+					SpriteRenderer dot = punchCursor.CursorDots[i];
 
 					// Compares alpha exactly; this works because only the constant values 1 and
 					// alphaCursorDot are ever written.
@@ -72,7 +72,7 @@ namespace QuickGolf
 				
 				for(int i = punchCursor.CursorDots.Count - 1; i >= 0 ; i--)
 				{
-					SpriteRenderer dot = punchCursor.CursorDots[i].GetComponent<SpriteRenderer>();
+					SpriteRenderer dot = punchCursor.CursorDots[i];
 					
 					if(dot.color.a != alphaCursorDot)
 					{
