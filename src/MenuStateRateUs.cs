@@ -25,7 +25,10 @@ namespace QuickGolf
         }
         private void ClickBtnRate()
         {
-            Click();
+            if (menuHandler.Click != null)
+            {
+                menuHandler.AudioSource.PlayOneShot(menuHandler.Click, menuHandler.VolumeClick);
+            }
             if (Application.platform == RuntimePlatform.IPhonePlayer)
                 Application.OpenURL(menuHandler.RateDataObj.urlIOS);
             else
@@ -34,15 +37,11 @@ namespace QuickGolf
         }
         private void ClickBtnClose()
         {
-            Click();
-            menuHandler.ChangeState(MenuStates.GameOver, true);
-        }
-        private void Click()
-        {
             if (menuHandler.Click != null)
             {
                 menuHandler.AudioSource.PlayOneShot(menuHandler.Click, menuHandler.VolumeClick);
             }
+            menuHandler.ChangeState(MenuStates.GameOver, true);
         }
         public override void Stop()
         {

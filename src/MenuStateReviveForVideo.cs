@@ -26,7 +26,10 @@ namespace QuickGolf
         }
         private void ClickBtnRevive()
         {
-            Click();
+            if (menuHandler.Click != null)
+            {
+                menuHandler.AudioSource.PlayOneShot(menuHandler.Click, menuHandler.VolumeClick);
+            }
             AdsCtrl.GetInstance().RewardedVideo();
         }
         private void RewVideoFinished()
@@ -35,15 +38,11 @@ namespace QuickGolf
         }
         private void ClickBtnClose()
         {
-            Click();
-            menuHandler.ChangeState(MenuStates.GameOver, true);
-        }
-        private void Click()
-        {
             if (menuHandler.Click != null)
             {
                 menuHandler.AudioSource.PlayOneShot(menuHandler.Click, menuHandler.VolumeClick);
             }
+            menuHandler.ChangeState(MenuStates.GameOver, true);
         }
         public override void Stop()
         {

@@ -25,7 +25,10 @@ namespace QuickGolf
         }
         private void ClickBtnTheme(string themeName)
         {
-            Click();
+            if (menuHandler.Click != null)
+            {
+                menuHandler.AudioSource.PlayOneShot(menuHandler.Click, menuHandler.VolumeClick);
+            }
             foreach (var theme in menuHandler.MenuThemes)
             {
                 if (theme.Name.ToLower() != themeName.ToLower())
@@ -50,15 +53,11 @@ namespace QuickGolf
         }
         private void ClickBtnClose()
         {
-            Click();
-            menuHandler.ChangeState(MenuStates.GameOver);
-        }
-        private void Click()
-        {
             if (menuHandler.Click != null)
             {
                 menuHandler.AudioSource.PlayOneShot(menuHandler.Click, menuHandler.VolumeClick);
             }
+            menuHandler.ChangeState(MenuStates.GameOver);
         }
         public override void Stop()
         {
