@@ -159,7 +159,7 @@ namespace QuickGolf
             Vector3 vectorRightAngle = new Vector3(trans.localRotation.x, trans.localRotation.y, - angle);
             Vector3 vectorLeftAngle = new Vector3(trans.localRotation.x, trans.localRotation.y, angle);
             Vector3 vectorEffectPulsationScaleMax = new Vector3(initScale.x * scaler, initScale.y * scaler, initScale.z);
-            Vector3 vectorEffectPulsationScaleMin = new Vector3(initScale.x, initScale.y, initScale.z);
+            Vector3 vectorEffectPulsationScaleMin = initScale;
 
             float animDuration = 1.1f;
 
